@@ -34,8 +34,9 @@ namespace UnityEngine
                 source.color.b * mat.color.b, source.color.a * mat.color.a);
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
+        public bool enabled = true;
         public Color backgroundColor;
 
         // What the screen shows: the image of the last camera that rendered this frame.
