@@ -108,9 +108,9 @@ public class PlayerController : MonoBehaviour
 
     private IEnumerator AccelerateVerticalVelocityToMax()
     {
-        // The loop stops at full speed or when input drops, and clears its flag so the next step
-        // can start it again.
-        while (Mathf.Abs(verticalVelocity) < verticalVelocityMax && (Input.GetAxisRaw(verticalInputAxis) != 0))
+        // The loop stops at full speed in the input's direction or when input drops, and clears its
+        // flag so the next step can start it again.
+        while ((Mathf.Abs(verticalVelocity) < verticalVelocityMax || verticalVelocity * verticalAcceleration < 0) && (Input.GetAxisRaw(verticalInputAxis) != 0))
         {
             //Determine how much to increment vertical velocity
             float velocity = verticalAcceleration * Time.fixedDeltaTime;
@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour
 
     private IEnumerator AccelerateHorizontalVelocityToMax()
     {
-        while (Mathf.Abs(horizontalVelocity) < horizontalVelocityMax && (Input.GetAxisRaw(horizontalInputAxis) != 0))
+        while ((Mathf.Abs(horizontalVelocity) < horizontalVelocityMax || horizontalVelocity * horizontalAcceleration < 0) && (Input.GetAxisRaw(horizontalInputAxis) != 0))
         {
             //Determine how much to increment horizontal velocity
             float velocity = horizontalAcceleration * Time.fixedDeltaTime;

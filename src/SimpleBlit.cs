@@ -10,9 +10,11 @@ public class SimpleBlit : MonoBehaviour
     public Material TransitionMaterial;
     void OnRenderImage(RenderTexture src, RenderTexture dst)
     {
-        // With no material set, nothing is blitted.
+        // With no material set, the image is copied unchanged.
         if (TransitionMaterial != null)
             Graphics.Blit(src, dst, TransitionMaterial);
+        else
+            Graphics.Blit(src, dst);
     }
 
 }

@@ -36,6 +36,7 @@ public class Teleporter : MonoBehaviour
             image.color = newColor;
             yield return null;
         }
+        image.color = new Color(0, 0, 0, aValue);
         // Moving and switching cameras while the screen is fully black hides the jump.
         Teleport(_transform, destintation);
         // A CameraSwitchScript must sit on the same object, or this call throws.
@@ -51,6 +52,7 @@ public class Teleporter : MonoBehaviour
             image.color = newColor;
             yield return null;
         }
+        image.color = new Color(0, 0, 0, aValue);
     }
 
     private void Teleport(Transform target, Transform destination)

@@ -176,6 +176,6 @@ public class JobTests
         Assert.Equal(new Color(0.1f, 0.2f, 0.4f, 1), Camera.screen);
         Game.mainCamera.GetComponent<SimpleBlit>().TransitionMaterial = null;
         Game.Run("1");
-        Assert.Equal(new Color(0, 0, 0, 0), Camera.screen);
+        Assert.Equal(Game.mainCamera.backgroundColor, Camera.screen);
     }
 }

@@ -29,6 +29,8 @@ namespace UnityEngine
 
     public static class Graphics
     {
+        public static void Blit(RenderTexture source, RenderTexture dest) => dest.color = source.color;
+
         public static void Blit(RenderTexture source, RenderTexture dest, Material mat) =>
             dest.color = new Color(source.color.r * mat.color.r, source.color.g * mat.color.g,
                 source.color.b * mat.color.b, source.color.a * mat.color.a);
