@@ -19,7 +19,7 @@ public class MainMenu : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        // Holding nothing stops repeated presses from starting overlapping fades.
+        // Each press starts its own fade; the first one to finish loads the scene.
         if(Input.GetKeyDown("space"))
         {
             LoadSequence();
