@@ -7,7 +7,7 @@ using Xunit;
 // The engine stand-in is one static world, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     private static string Scene => SceneManager.GetActiveScene().name;
 
